@@ -1,0 +1,57 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Types ObjectivesOfMission entries into MissionDescription, with the AudioSource enabled only
+/// while typing.
+/// </summary>
+public class TextTyper1 : MonoBehaviour
+{
+    public string[] ObjectivesOfMission;
+    public Text MissionDescription;
+    private string message;
+    private Text textComp;
+    private int TotalChar;
+    private int i = 0;
+    public float letterPause = 0.2f;
+
+    void Start()
+    {
+
+    }
+
+    public void GetText(int Num)
+    {
+        // Num is 1-based: Num 1 shows ObjectivesOfMission[0].
+        MissionDescription.text = ObjectivesOfMission[Num - 1];
+
+        textComp = MissionDescription;
+        message = textComp.text;
+        TotalChar = message.Length;
+        textComp.text = string.Empty;
+        GetComponent<AudioSource>().enabled = true;
+        StartCoroutine(TypeText());
+        i = 0;
+    }
+
+    IEnumerator TypeText()
+    {
+        foreach (char letter in message.ToCharArray())
+        {
+
+            textComp.text += letter;
+            i++;
+            // The sound is turned off when the counter reaches TotalChar - 1, one letter before
+            // the text is complete.
+            if (i == TotalChar - 1)
+            {
+                gameObject.GetComponent<AudioSource>().enabled = false;
+            }
+
+            yield return 0;
+            yield return new WaitForSeconds(letterPause);
+        }
+    }
+}
