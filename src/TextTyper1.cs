@@ -32,8 +32,9 @@ public class TextTyper1 : MonoBehaviour
         TotalChar = message.Length;
         textComp.text = string.Empty;
         GetComponent<AudioSource>().enabled = true;
-        StartCoroutine(TypeText());
+        // Reset before the start: the first letter is typed before StartCoroutine returns.
         i = 0;
+        StartCoroutine(TypeText());
     }
 
     IEnumerator TypeText()
