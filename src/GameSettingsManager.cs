@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Settings live in PlayerPrefs, where a missing key reads as 0. A first launch therefore gets
-/// touch steering, sound and music on, and the first quality icon.
+/// touch steering, sound and music on, and the first quality icon and level.
 /// </summary>
 public class GameSettingsManager : MonoBehaviour
 {
@@ -74,14 +74,17 @@ public class GameSettingsManager : MonoBehaviour
         if (quality_Value == 0)
         {
             qualitySettings[quality_Value].gameObject.SetActive(true);
+            QualitySettings.SetQualityLevel(quality_Value);
         }
         else if (quality_Value == 1)
         {
             qualitySettings[quality_Value].gameObject.SetActive(true);
+            QualitySettings.SetQualityLevel(quality_Value);
         }
         else if (quality_Value == 2)
         {
             qualitySettings[quality_Value].gameObject.SetActive(true);
+            QualitySettings.SetQualityLevel(quality_Value);
         }
         else
         {

@@ -72,8 +72,10 @@ public class JobTests : Session
         PlayerPrefs.SetInt("Quality", 2);
         PlayerPrefs.SetInt("Sound", 1);
         PlayerPrefs.SetInt("Controls", 1);
+        QualitySettings.SetQualityLevel(0);
         Load("Main Menu");
         GameSettingsManager settings = GameSettingsManager.instance;
+        Assert.Equal(2, QualitySettings.GetQualityLevel());
         Assert.True(Shown("High Quality") && Shown("Sound Off") && Shown("Music On") && Shown("Steering Wheel"));
         Assert.False(settings.soundAudioSource.enabled);
         Assert.Equal(RCC_Settings.MobileController.SteeringWheel, RCC_Settings.Instance.mobileController);
