@@ -204,6 +204,8 @@ public class VehicleSelectionScript : MonoBehaviour
         UnLockDialoge.SetActive(false);
         PlayerPrefs.SetInt("Earning", PlayerPrefs.GetInt("Earning") - Price[carindex]);
         EarningText.text = PlayerPrefs.GetInt("Earning") + "$";
+        selectbtn.SetActive(true);
+        Buybtn.SetActive(false);
     }
 
     public void BuyBtn()

@@ -114,6 +114,7 @@ public class JobTests : Session
         Assert.Equal(1, PlayerPrefs.GetInt("Car1"));
         Assert.Equal(100, PlayerPrefs.GetInt("Earning"));
         Assert.Equal("100$", Label("Earning"));
+        Assert.True(Shown("Select Button") && !Shown("Buy Button"));
 
         Play("VehicleSelectionScript.SelectBtn");
         Assert.Equal(1, PlayerPrefs.GetInt("Vehicle"));
