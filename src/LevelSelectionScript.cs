@@ -140,8 +140,9 @@ public class LevelSelectionScript : MonoBehaviour
             // The text is kept in message and then cleared, so TypeText can add it back one
             // character at a time.
             textComp.text = string.Empty;
-            StartCoroutine(TypeText());
+            // Reset before the start: the first letter is typed before StartCoroutine returns.
             i = 0;
+            StartCoroutine(TypeText());
            
             
             // "Level" holds the 1-based choice.
@@ -162,7 +163,7 @@ public class LevelSelectionScript : MonoBehaviour
     /// <summary>
     /// While typing, every unlocked button is disabled. The inner loop variables named i are
     /// locals; the check against TotalChar - 1 uses the field i, so play and the buttons come back
-    /// on the second-to-last letter.
+    /// on the second-to-last letter, or on the only letter of a one-letter mission.
     /// </summary>
     IEnumerator TypeText()
     {
@@ -175,7 +176,7 @@ public class LevelSelectionScript : MonoBehaviour
             {
                 LevelBtns[i].GetComponent<Button>().interactable = false;
             }
-            if (i == TotalChar - 1)
+            if (i >= TotalChar - 1)
             {
                 play.interactable = true;
                 for (int i = 0; i < PlayerPrefs.GetInt("UnlockedLevel"); i++)

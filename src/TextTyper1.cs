@@ -45,8 +45,8 @@ public class TextTyper1 : MonoBehaviour
             textComp.text += letter;
             i++;
             // The sound is turned off when the counter reaches TotalChar - 1, one letter before
-            // the text is complete.
-            if (i == TotalChar - 1)
+            // the text is complete, or after the only letter of a one-letter text.
+            if (i >= TotalChar - 1)
             {
                 gameObject.GetComponent<AudioSource>().enabled = false;
             }

@@ -145,6 +145,9 @@ public class JobTests : Session
         Play("wait 2");
         Assert.Equal("Mission 2: park every car in its zone.", Label("Mission"));
         Assert.True(selection.play.interactable && buttons[0].GetComponent<Button>().interactable);
+        selection.ObjectivesOfMission = new[] { Label("Mission") + "!" };
+        Play("LevelSelectionScript.LevelNo 1");
+        Assert.False(buttons[0].GetComponent<Button>().interactable);
 
         Play("LevelSelectionScript.Playbtn");
         Assert.Equal("GamePlay", SceneManager.Current);
