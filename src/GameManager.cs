@@ -43,7 +43,7 @@ public class GameManager : MonoBehaviour
         bl_MiniMap.instance.m_Target = Loader;
 
         CurrentParkingPoint = Levels[LevelNos].StartParkingPoint;
-        CarParkedText.text = string.Empty + parkindex;
+        CarParkedText.text = parkindex.ToString();
 
         // "Game" makes the main menu show its unlock dialog on return.
         PlayerPrefs.SetString("GamePlay", "Game");

@@ -86,7 +86,7 @@ public class ParkFunc : MonoBehaviour
                     GetComponent<BoxCollider>().enabled = false;
                     GameManager.instance.parkindex++;
 
-                    GameManager.instance.CarParkedText.text = string.Empty + GameManager.instance.parkindex;
+                    GameManager.instance.CarParkedText.text = GameManager.instance.parkindex.ToString();
 
                     // The up ramp replaces the down ramp once parkindex reaches 2 in most levels,
                     // 1 in levels 9 and 11, and 3 in levels 12 and 14. For example, in level 9
