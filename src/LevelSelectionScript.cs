@@ -21,7 +21,7 @@ public class LevelSelectionScript : MonoBehaviour
 
     private string message;
     private int TotalChar;
-    private int i = 0;
+    private int typedLetters = 0;
 
 
     public bool IsLocked = false;
@@ -141,7 +141,7 @@ public class LevelSelectionScript : MonoBehaviour
             // character at a time.
             textComp.text = string.Empty;
             // Reset before the start: the first letter is typed before StartCoroutine returns.
-            i = 0;
+            typedLetters = 0;
             StartCoroutine(TypeText());
            
             
@@ -161,9 +161,9 @@ public class LevelSelectionScript : MonoBehaviour
     }
 	 private Text textComp;
     /// <summary>
-    /// While typing, every unlocked button is disabled. The inner loop variables named i are
-    /// locals; the check against TotalChar - 1 uses the field i, so play and the buttons come back
-    /// on the second-to-last letter, or on the only letter of a one-letter mission.
+    /// While typing, every unlocked button is disabled. Play and the buttons come back when
+    /// typedLetters reaches TotalChar - 1: on the second-to-last letter, or on the only letter of a
+    /// one-letter mission.
     /// </summary>
     IEnumerator TypeText()
     {
@@ -171,12 +171,12 @@ public class LevelSelectionScript : MonoBehaviour
         {
             Active = false;
             textComp.text += letter;
-            i++;
+            typedLetters++;
             for (int i = 0; i < PlayerPrefs.GetInt("UnlockedLevel"); i++)
             {
                 LevelBtns[i].GetComponent<Button>().interactable = false;
             }
-            if (i >= TotalChar - 1)
+            if (typedLetters >= TotalChar - 1)
             {
                 play.interactable = true;
                 for (int i = 0; i < PlayerPrefs.GetInt("UnlockedLevel"); i++)

@@ -14,7 +14,7 @@ public class TextTyper : MonoBehaviour
     private string message;
     private Text textComp;
     private int TotalChar;
-    private int i = 0;
+    private int typedLetters = 0;
     public float letterPause = 0.2f;
 
 
@@ -38,8 +38,8 @@ public class TextTyper : MonoBehaviour
         foreach (char letter in message.ToCharArray())
         {
             textComp.text += letter;
-            i++;
-            if (i == TotalChar)
+            typedLetters++;
+            if (typedLetters == TotalChar)
             {
                 // On the last letter, adds one frame before the final pause.
                 yield return  0;

@@ -14,7 +14,7 @@ public class TextTyper1 : MonoBehaviour
     private string message;
     private Text textComp;
     private int TotalChar;
-    private int i = 0;
+    private int typedLetters = 0;
     public float letterPause = 0.2f;
 
     void Start()
@@ -33,7 +33,7 @@ public class TextTyper1 : MonoBehaviour
         textComp.text = string.Empty;
         GetComponent<AudioSource>().enabled = true;
         // Reset before the start: the first letter is typed before StartCoroutine returns.
-        i = 0;
+        typedLetters = 0;
         StartCoroutine(TypeText());
     }
 
@@ -43,10 +43,10 @@ public class TextTyper1 : MonoBehaviour
         {
 
             textComp.text += letter;
-            i++;
+            typedLetters++;
             // The sound is turned off when the counter reaches TotalChar - 1, one letter before
             // the text is complete, or after the only letter of a one-letter text.
-            if (i >= TotalChar - 1)
+            if (typedLetters >= TotalChar - 1)
             {
                 gameObject.GetComponent<AudioSource>().enabled = false;
             }
