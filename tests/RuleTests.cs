@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// The rules and branches that the jobs rest on, by part.
+// The rules and branches that play rests on, by part.
 
 public class SettingsRules : Session
 {

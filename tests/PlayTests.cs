@@ -3,8 +3,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test for each job in JOBS.md, in its order.</summary>
-public class JobTests : Session
+/// <summary>One test for each thing the player does, in the order of play.</summary>
+public class PlayTests : Session
 {
     [Fact]
     public void Launch_ResetsGamePlayAndLoadsMainMenu()
